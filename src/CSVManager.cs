@@ -2,6 +2,7 @@
  * Loads each game table in a fixed sequence by creating its loader and calling LoadData. This
  * fills the static dictionaries that the getters read, so it must run before any getter is used.
  */
+using CSVData;
 using UnityEngine;
 
 public class CSVManager

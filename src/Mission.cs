@@ -57,6 +57,8 @@ public class MissionReward
 
 public class MissionData
 {
+    public enum Mission { SpawnRat, EatFood, UseBooster }
+
     uint ID;
     public uint Mission1Goal;
     public uint Mission2Goal;

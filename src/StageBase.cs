@@ -906,7 +906,7 @@ public class StageBase : MonoBehaviour
     {
         Vector3 Des = Vector3.zero;
 
-        if (state == RatState.Idle)
+        if (state == RatState.Fly)
         {
             Des = new Vector3(Random.Range(PlySections[Section].LeftTop.transform.position.x, PlySections[Section].RightBottom.transform.position.x),
                             Random.Range(PlySections[Section].LeftTop.transform.position.y, PlySections[Section].RightBottom.transform.position.y),

@@ -1,0 +1,6 @@
+/*
+ * The jam shop window: a plain UIBase popup.
+ */
+public class UIJamShop : UIBase
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * The "not possible" popup: a plain UIBase popup.
+ */
+public class UINoPopUp : UIBase
+{
+}

@@ -1,0 +1,50 @@
+/*
+ * The news ticker: the roll table's texts scroll right to left one after another, in ID order,
+ * starting again from the first after the last. StageBase calls UpdateRollText each frame.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIRollText : MonoBehaviour
+{
+    public Text RollText;
+
+    const float StartX = 1000f;
+    const float EndX = -1000f;
+    const float Speed = 200f;
+
+    uint Index = 0;
+
+    public void goRoll()
+    {
+        Index = 0;
+        ShowText();
+    }
+
+    public void UpdateRollText()
+    {
+        Vector3 pos = RollText.transform.localPosition;
+        pos.x -= Speed * Time.deltaTime;
+        if (pos.x < EndX)
+        {
+            uint count = (uint)CSVRoll.GetRollCount();
+            Index = (count == 0) ? 0 : (Index + 1) % count;
+            ShowText();
+            return;
+        }
+
+        RollText.transform.localPosition = pos;
+    }
+
+    void ShowText()
+    {
+        if (CSVRoll.GetRollCount() > 0)
+        {
+            RollText.text = CSVRoll.GetRollText(Index);
+        }
+
+        Vector3 pos = RollText.transform.localPosition;
+        pos.x = StartX;
+        RollText.transform.localPosition = pos;
+    }
+}
