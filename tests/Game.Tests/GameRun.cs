@@ -44,11 +44,13 @@ static class GameRun
     // Steps frames until the condition holds; fails after the limit.
     public static void Until(Func<bool> done, int limit, string what)
     {
-        for (int i = 0; i < limit && !done(); i++)
+        bool ok = done();
+        for (int i = 0; i < limit && !ok; i++)
         {
             Host.Step();
+            ok = done();
         }
-        Assert.True(done(), "never happened: " + what);
+        Assert.True(ok, "never happened: " + what);
     }
 
     // The saved game as it is on disk now.
