@@ -27,8 +27,7 @@ public class UIRollText : MonoBehaviour
         pos.x -= Speed * Time.deltaTime;
         if (pos.x < EndX)
         {
-            uint count = (uint)CSVRoll.GetRollCount();
-            Index = (count == 0) ? 0 : (Index + 1) % count;
+            Index = (Index + 1) % (uint)CSVRoll.GetRollCount();
             ShowText();
             return;
         }
@@ -38,10 +37,7 @@ public class UIRollText : MonoBehaviour
 
     void ShowText()
     {
-        if (CSVRoll.GetRollCount() > 0)
-        {
-            RollText.text = CSVRoll.GetRollText(Index);
-        }
+        RollText.text = CSVRoll.GetRollText(Index);
 
         Vector3 pos = RollText.transform.localPosition;
         pos.x = StartX;

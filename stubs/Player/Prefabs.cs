@@ -17,7 +17,7 @@ public static class Prefabs
         string csv = Path.Combine(root, "src", "Resources", "csv");
 
         Rats = new List<RatPoolManager.StageControlPrefab>();
-        foreach (uint id in ReadIDs(Path.Combine(csv, "rat.csv"), 0, 4))
+        foreach (uint id in ReadIDs(Path.Combine(csv, "rat.csv")))
         {
             GameObject rat = MakeRat(id);
             Host.RegisterPrefab("Rat/" + id, rat);
@@ -27,12 +27,12 @@ public static class Prefabs
             Rats.Add(prefab);
         }
 
-        foreach (uint id in ReadIDs(Path.Combine(csv, "item.csv"), 1, 3))
+        foreach (uint id in ReadIDs(Path.Combine(csv, "item.csv")))
         {
             Host.RegisterPrefab("Item/" + id, MakeItem(id));
         }
 
-        foreach (uint id in ReadIDs(Path.Combine(csv, "furniture.csv"), 1, 2))
+        foreach (uint id in ReadIDs(Path.Combine(csv, "furniture.csv")))
         {
             Host.RegisterPrefab("Furni/" + id, MakeFurni(id));
         }
@@ -95,29 +95,14 @@ public static class Prefabs
         return go;
     }
 
-    // The IDs in the first column of a table (header line first), or first..last without it.
-    static List<uint> ReadIDs(string file, uint first, uint last)
+    // The IDs in the first column of a table (header line first).
+    static List<uint> ReadIDs(string file)
     {
         List<uint> ids = new List<uint>();
-        if (File.Exists(file))
+        string[] lines = File.ReadAllText(file).Split('\n');
+        for (int i = 1; i < lines.Length; i++)
         {
-            string[] lines = File.ReadAllText(file).Split('\n');
-            for (int i = 1; i < lines.Length; i++)
-            {
-                uint id;
-                if (uint.TryParse(lines[i].Split(',')[0].Trim(), out id) && (ids.Contains(id) == false))
-                {
-                    ids.Add(id);
-                }
-            }
-        }
-
-        if (ids.Count == 0)
-        {
-            for (uint id = first; id <= last; id++)
-            {
-                ids.Add(id);
-            }
+            ids.Add(uint.Parse(lines[i].Split(',')[0]));
         }
         return ids;
     }

@@ -35,8 +35,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.05f;
-
-        public static float time => Host.Frame * 0.05f;
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -27,19 +27,10 @@ namespace UnityEngine
         public void StopAllCoroutines() => Coroutine.StopAll(this);
 
 
-        // Calls the message if the script has it; a Start that is a coroutine is started as one.
+        // Calls the message if the script has it.
         internal void Send(string message)
         {
-            MethodInfo m = Find(GetType(), message);
-            if (m == null)
-            {
-                return;
-            }
-            object result = m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-            if (result is IEnumerator routine)
-            {
-                StartCoroutine(routine);
-            }
+            Find(GetType(), message)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
         static MethodInfo Find(Type type, string message)
