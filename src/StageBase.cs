@@ -192,7 +192,7 @@ public class StageBase : MonoBehaviour
         }
 
         //** Save with time
-        if (BoosterManager.GetCoolTime() > 0)
+        if (DataManager.dataclass.Booster.CoolTime > 0)
         {
             deltime = Time.deltaTime;
             CheckSavetime += deltime;

@@ -1,10 +1,11 @@
 /*
- * The window that celebrates a rat seen for the first time: its picture and name.
+ * The window that celebrates a rat seen for the first time: its picture and name. It closes on a
+ * tap or after 3 seconds.
  */
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIFanfare : UIBase
+public class UIFanfare : TouchOutUI
 {
     public RawImage Shot;
     public Text NameText;

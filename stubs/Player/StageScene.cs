@@ -63,6 +63,8 @@ public static class StageScene
 
         // Food bowls: 0-1 send the rat out to the left, 2-3 to the right.
         Transform foods = Make("Foods", t).transform;
+        StageFoodAniManager foodAni = foods.gameObject.AddComponent<StageFoodAniManager>();
+        foodAni.ani = new Transform[FoodCount];
         for (int i = 0; i < FoodCount; i++)
         {
             float x = 1.5f * i;
@@ -73,6 +75,7 @@ public static class StageScene
             food.Left = (i < 2);
             food.Empty = Levels("Empty", go.transform, x, -5f);
             food.Full = Levels("Full", go.transform, x, -5f);
+            foodAni.ani[i] = food.Full.transform;
             food.PathPar = Path("Path", go.transform, x - 0.5f, -4f, x, -4.4f);
             food.OutPathPar = Path("OutPath", go.transform, x, -6.2f, x + side, -6.5f);
             food.UIClover = Clover(go.transform, x, -4f);
@@ -109,9 +112,9 @@ public static class StageScene
     static void BuildUI(StageBase stage, Transform ui)
     {
         Transform menu = Make("Menu", ui).transform;
-        Button storyBtn = Btn("StoryBtn", menu);
-        Button missionBtn = Btn("MissionBtn", menu);
-        Button boosterBtn = Btn("BoosterBtn", menu);
+        Button storyBtn = MenuBtn("StoryBtn", menu);
+        Button missionBtn = MenuBtn("MissionBtn", menu);
+        Button boosterBtn = MenuBtn("BoosterBtn", menu);
 
         // Gauge and the rat-call mechanics
         GameObject guage = Make("Guage", ui);
@@ -334,6 +337,16 @@ public static class StageScene
     static Button Btn(string name, Transform parent)
     {
         return Make(name, parent).AddComponent<Button>();
+    }
+
+    // A menu button: an Image that ignores clicks on its clear pixels, shrinking while pressed.
+    static Button MenuBtn(string name, Transform parent)
+    {
+        Button btn = Btn(name, parent);
+        btn.gameObject.AddComponent<Image>();
+        btn.gameObject.AddComponent<AlphaButton>();
+        btn.gameObject.AddComponent<SurpriseBtn>();
+        return btn;
     }
 
     static Text Txt(string name, Transform parent)

@@ -142,16 +142,11 @@ namespace UnityEngine
             return null;
         }
 
-        // A Button is clicked at once; else pointer down/up handlers are called; else a mouse press
-        // at the object's screen point lasts one Step, which Tap runs.
+        // As Unity's event system on a tap: the pointer down handlers, then the pointer up handlers,
+        // then a Button's onClick; an object with none of these gets a mouse press at its screen
+        // point for one Step, which Tap runs.
         public static void Tap(GameObject go)
         {
-            Button button = go.GetComponent<Button>();
-            if (button != null)
-            {
-                button.onClick.Invoke();
-                return;
-            }
             var downs = new List<IPointerDownHandler>();
             var ups = new List<IPointerUpHandler>();
             foreach (Component c in go.components.ToArray())
@@ -165,11 +160,17 @@ namespace UnityEngine
                     ups.Add(u);
                 }
             }
+            var data = new PointerEventData();
+            downs.ForEach(d => d.OnPointerDown(data));
+            ups.ForEach(u => u.OnPointerUp(data));
+            Button button = go.GetComponent<Button>();
+            if (button != null)
+            {
+                button.onClick.Invoke();
+                return;
+            }
             if (downs.Count + ups.Count > 0)
             {
-                var data = new PointerEventData();
-                downs.ForEach(d => d.OnPointerDown(data));
-                ups.ForEach(u => u.OnPointerUp(data));
                 return;
             }
             Camera cam = Camera.main;

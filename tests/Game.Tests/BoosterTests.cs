@@ -49,6 +49,11 @@ public class BoosterTests
             GameRun.Tap("Stage/UI/Booster/BoosterBtn");
             Assert.False(BoosterManager.GetBooster());
             GameRun.Find("Stage/UI/Booster");
+
+            // A cooldown that runs out is saved as 0.
+            DataManager.dataclass.Booster.CoolTime = 2f;
+            Host.Step(60);
+            Assert.Equal(0f, GameRun.Saved().Booster.CoolTime);
         }
         finally
         {

@@ -53,16 +53,19 @@ public class StageTests
         GameRun.Tap("Stage/Room");
         Assert.Equal(0f, fill.fillAmount);
         StageRat rat = Assert.Single(Rats(stage), r => r.gameObject.activeSelf && r.Sky.activeSelf);
-        GameRun.Until(() => rat.Base.activeSelf && !rat.Sky.activeSelf, 200, "the rat lands");
-        Assert.InRange(rat.transform.position.y, 0f, 2f);
-        Assert.InRange(rat.transform.position.x, -10f, 10f);
-        Assert.Equal(new uint[] { 0, 1, 2, 3, 4 }.Take(allSeen ? 5 : 0).Append(rat.ID).Distinct(), GameRun.Saved().OpenRats);
         Assert.Equal(allSeen, Host.Find("Stage/UI/Fanfare") == null);
         if (!allSeen)
         {
             Assert.Equal("RatShot/" + rat.ID, GameRun.Find("Stage/UI/Fanfare/Shot").GetComponent<RawImage>().texture.name);
             Assert.Equal(new[] { "Gray", "Brown", "White", "Black", "Gold" }[rat.ID], Txt("Stage/UI/Fanfare/Name"));
+            // It closes by itself after 3 seconds.
+            Host.Step(60);
+            Assert.Null(Host.Find("Stage/UI/Fanfare"));
         }
+        GameRun.Until(() => rat.Base.activeSelf && !rat.Sky.activeSelf, 200, "the rat lands");
+        Assert.InRange(rat.transform.position.y, 0f, 2f);
+        Assert.InRange(rat.transform.position.x, -10f, 10f);
+        Assert.Equal(new uint[] { 0, 1, 2, 3, 4 }.Take(allSeen ? 5 : 0).Append(rat.ID).Distinct(), GameRun.Saved().OpenRats);
     }
 
     [Fact]
@@ -120,6 +123,20 @@ public class StageTests
         Assert.Null(Host.Find("Stage/UI/Gift"));
         GameRun.Until(() => !rat.gameObject.activeSelf, 600, "the rat leaves");
         GameRun.Find("Stage/UI/Gift");
+    }
+
+    [Fact]
+    public void MenuButtonsIgnoreClearPixelsAndStillOpenTheirWindowsAndFedBowlsRock()
+    {
+        StageBase stage = GameRun.Start(new SaveData());
+        Assert.Equal(0.1f, GameRun.Find("Stage/UI/Menu/StoryBtn").GetComponent<Image>().alphaHitTestMinimumThreshold);
+        GameRun.Tap("Stage/UI/Menu/StoryBtn");
+        GameRun.Find("Stage/UI/Story");
+
+        GameRun.Tap("Stage/Foods/Food0");
+        Host.Step(21);
+        Assert.Contains(Mathf.Round(stage.Foods[0].Full.transform.localRotation.eulerAngles.y), new[] { 10f, 350f });
+        Assert.Equal(Quaternion.identity, stage.Foods[1].Full.transform.localRotation);
     }
 
     [Fact]

@@ -83,13 +83,13 @@ public class StoryTests
         Host.Key(KeyCode.Escape);
         Assert.False(On(UI + "QuitPopup"));
 
-        // The room fills up (75 rats) until the many-rats popup, a TouchOutUI, opens; a tap closes it.
-        for (int i = 0; i < 400 && !On(UI + "ManyRatsPopup"); i++)
+        // Rats are called until one of a new kind opens the Fanfare, a TouchOutUI; a tap closes it.
+        for (int i = 0; i < 100 && !On(UI + "Fanfare"); i++)
         {
-            Host.Tap(GameRun.Find("Stage/Room"));
+            GameRun.Tap("Stage/Room");
         }
         GameRun.Tap("Stage/Room");
-        Assert.False(On(UI + "ManyRatsPopup"));
+        Assert.False(On(UI + "Fanfare"));
         Assert.Equal("Tutorial/25", Tex(UI + "Tutorial/Guide"));
 
         GameRun.Tap(UI + "Menu/BoosterBtn");
