@@ -21,7 +21,7 @@ public class CSVControll
 
         TextAsset _f = Resources.Load(_path) as TextAsset;
         string _t = _f.ToString();
-        string[] _TempString = _t.Split('\n');
+        string[] _TempString = _t.Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
 
         List<string[]> _datapool = new List<string[]>();
 

@@ -110,7 +110,7 @@ public class MathSystem  {
 
     public static float StrToFloat(string _str)
     {
-        return float.Parse(_str);
+        return float.Parse(_str, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static Vector3 GetXPytha(Vector3 vec,float angle,float OtherY) {

@@ -542,6 +542,7 @@ public class StageBase : MonoBehaviour
                 LineSpots[i].Init(rat);
                 LineSpots[i].Wait();
                 LineRats.Add(rat);
+                StageRatManager.AddRatID(0);
             }
         }
     }

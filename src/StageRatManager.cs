@@ -14,7 +14,6 @@ public class StageRatManager
     public static void RemoveFirst()
     {
         List<uint> rats = DataManager.dataclass.StageRat.RatIDDatas;
-        // The four rats a new save starts with are not in the saved queue.
         if (rats.Count > 0)
         {
             rats.RemoveAt(0);

@@ -79,7 +79,11 @@ public class UICartoon : UIBase
         {
             yield return www;
             if (www.error != null)
+            {
+                CartoonFlag = false;
+                Out();
                 throw new UnityException("WWW Error");
+            }
             AssetBundle bundle = www.assetBundle;
             uint Cuts = CSVData.CSVStory.GetStoryCuts(ID) + 1;
 
@@ -190,13 +194,17 @@ public class UICartoon : UIBase
             Car = "/cartoon2";
         }
 
-        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets/", Car);
+        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets", Car);
         Debug.Log(BundlePath);
         using (WWW www = WWW.LoadFromCacheOrDownload(BundlePath, 0))
         {
             yield return www;
             if (www.error != null)
+            {
+                CartoonFlag = false;
+                Out();
                 throw new UnityException("WWW Error");
+            }
             AssetBundle bundle = www.assetBundle;
             uint Cuts = CSVData.CSVStory.GetStoryCuts(ID) + 1;
             cartoonSprites = new List<Texture>();

@@ -160,6 +160,7 @@ public class UIMissionBox : MonoBehaviour
 
             Mission1Progress.text = RatData.GetOpenCount().ToString();
             Mission1Goal.text = CSVMission.GetMissionGoal(ID, 0).ToString();
+            Mission1Goal2.text = CSVMission.GetMissionGoal(ID, 0).ToString();
             MissionReward missionReward =  CSVMission.GetMissionReward(ID, 0);
             Mission1Reward.text = GetStringByReward(missionReward);
             Mission1RewardImage.sprite = GetSprite(missionReward);

@@ -4,6 +4,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using DataClass;
 using UnityEngine;
@@ -47,6 +48,29 @@ public class DataTests
         Assert.Equal(0.6f, CSVBooster.GetPercent());
         Assert.Equal("Finish missions to unlock stories", CSVRoll.GetRollText(2));
         Assert.Throws<KeyNotFoundException>(() => CSVItem.GetItemName(99));
+
+        // Tables saved with a newline at the end, read on a device whose decimal separator is a comma.
+        string copy = Path.Combine(Path.GetTempPath(), "ratcsv-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(copy, "csv"));
+        foreach (string file in Directory.GetFiles(Path.Combine(Resources.Root, "csv")))
+        {
+            File.WriteAllText(Path.Combine(copy, "csv", Path.GetFileName(file)), File.ReadAllText(file) + "\n");
+        }
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Host.Reset();
+            Resources.Root = copy;
+            CSVManager.LoadCsv();
+            Assert.Equal(0.6f, CSVBooster.GetPercent());
+            Assert.Equal("Finish missions to unlock stories", CSVRoll.GetRollText(2));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            Directory.Delete(copy, true);
+        }
     }
 
     [Fact]

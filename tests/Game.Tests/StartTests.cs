@@ -53,6 +53,7 @@ public class StartTests
         SaveData saved = GameRun.Saved();
         Assert.Equal(new List<bool> { true, false, false, false }, saved.FoodBought);
         Assert.Equal(new List<uint> { 0 }, saved.OpenRats);
+        Assert.Equal(new List<uint> { 0, 0, 0, 0 }, saved.StageRat.RatIDDatas);
         List<GameObject> rats = Rats();
         Assert.Equal(4, rats.Count);
         for (int i = 0; i < 4; i++)
