@@ -1,5 +1,5 @@
 /*
- * Issue 6: mission progress by playing, the mission window handing out the rewards, and the last
+ * Mission progress by playing, the mission window handing out the rewards, and the last
  * mission's goal 0 (rat kinds seen).
  */
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 /*
- * Issue 8: the music on Android's MediaPlayer (alternation through the completion listener,
+ * The music on Android's MediaPlayer (alternation through the completion listener,
  * release at quit) and the effects on its SoundPool (loaded once, played after the load report).
  */
 using System.Collections.Generic;

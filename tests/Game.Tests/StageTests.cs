@@ -1,5 +1,5 @@
 /*
- * The stage (issue 4): calling a rat with the gauge, the many-rats popup, the rat cycle (food,
+ * The stage: calling a rat with the gauge, the many-rats popup, the rat cycle (food,
  * eating, clover, playing, gift), collecting clovers, the rat pool, the rolling text and the
  * line's spot rules. Spot i of the line is at (-1 - i, -3), Food0's bowl path ends at (0, -4.4).
  */

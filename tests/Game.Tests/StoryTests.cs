@@ -1,5 +1,5 @@
 /*
- * Issue 7: the story window and its cartoons, the first start's cartoon and tutorial, the back
+ * The story window and its cartoons, the first start's cartoon and tutorial, the back
  * button, and a missing cartoon bundle.
  */
 using System.IO;
