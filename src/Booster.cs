@@ -30,7 +30,7 @@ public class BoosterData
         return RatCount;
     }
 
-    public float Getpercent()
+    public float GetPercent()
     {
         return Percent;
     }
@@ -60,6 +60,6 @@ public class CSVBooster : CSVControll
 
     public static float GetPercent()
     {
-        return BoosterDatas[PlayerFurniData.GetBuyCount()].Getpercent();
+        return BoosterDatas[PlayerFurniData.GetBuyCount()].GetPercent();
     }
 }

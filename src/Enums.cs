@@ -31,7 +31,7 @@ public enum AniState
     Up
 }
 
-public enum LinsState
+public enum LineState
 {
     Null,
     Init,

@@ -11,7 +11,7 @@ public class FoodData
 {
     uint ID;
     string Name = string.Empty;
-    uint GetClover;
+    uint Clover;
     string Explain = string.Empty;
     uint Value;
 
@@ -19,9 +19,9 @@ public class FoodData
     {
         ID = MathSystem.StrToUint(datas[0]);
         Name = datas[1];
-        // Column 2 is the clover amount, later read by GetCloverFunc. The price comes last, in
+        // Column 2 is the clover amount, later read by GetClover. The price comes last, in
         // column 4, unlike the background and furniture tables, which keep it in column 2.
-        GetClover = MathSystem.StrToUint(datas[2]);
+        Clover = MathSystem.StrToUint(datas[2]);
         Explain = datas[3];
         // Every capital E becomes a newline, so a description cannot show a literal E.
         Explain = Explain.Replace("E", System.Environment.NewLine);
@@ -48,9 +48,9 @@ public class FoodData
         return Name;
     }
 
-    public uint GetCloverFunc()
+    public uint GetClover()
     {
-        return GetClover;
+        return Clover;
     }
 }
 
@@ -91,7 +91,7 @@ public class CSVFood : CSVControll
 
     public static uint GetFoodClover(uint ID)
     {
-        return FoodDatas[ID].GetCloverFunc();
+        return FoodDatas[ID].GetClover();
     }
 
     public static List<uint> GetFoodKeys()

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class FurniPrefab : ItemPrefab
 {
-    public Transform Lather;
+    public Transform Ladder;
     public Transform Path;
     public Transform Out;
 
@@ -22,9 +22,9 @@ public class FurniPrefab : ItemPrefab
         return state;
     }
 
-    public List<Vector3> GetLather()
+    public List<Vector3> GetLadder()
     {
-        return GetChildPositions(Lather);
+        return GetChildPositions(Ladder);
     }
 
     public List<Vector3> GetPathList()

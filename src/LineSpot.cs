@@ -3,36 +3,36 @@
  */
 public class LineSpot
 {
-    public LinsState state = LinsState.Null;
+    public LineState state = LineState.Null;
     public StageRat Rat;
 
     // A rat that will walk to this spot.
     public void Init(StageRat rat)
     {
-        state = LinsState.Init;
+        state = LineState.Init;
         Rat = rat;
     }
 
     // The rat is walking to this spot.
     public void Setting(StageRat rat)
     {
-        state = LinsState.Move;
+        state = LineState.Move;
         Rat = rat;
     }
 
     public void End()
     {
-        state = LinsState.Arrive;
+        state = LineState.Arrive;
     }
 
     public void Wait()
     {
-        state = LinsState.Wait;
+        state = LineState.Wait;
     }
 
     public void Clear()
     {
-        state = LinsState.Null;
+        state = LineState.Null;
         Rat = null;
     }
 }

@@ -20,7 +20,7 @@ public class NewDataManager
         }
     }
 
-    public static bool GetInclueMissionNew(uint id, int mission)
+    public static bool GetIncludeMissionNew(uint id, int mission)
     {
         return DataManager.dataclass.NewData.MissionNew.Exists(m => m.Index == (int)id && m.Mission == mission);
     }
@@ -34,7 +34,7 @@ public class NewDataManager
         }
     }
 
-    public static bool GetInclueMissionComlpleteNew(int id)
+    public static bool GetIncludeMissionCompleteNew(int id)
     {
         return DataManager.dataclass.NewData.CompleteNew.Contains(id);
     }

@@ -78,7 +78,7 @@ public class StageBase : MonoBehaviour
     public Section[] PlySections = new Section[SectionCount];
     public Section[] AroundSections = new Section[SectionCount];
 
-    public enum Dircetion { LeftTop, RightTop, LeftBottom, RightBottom, End }
+    public enum Direction { LeftTop, RightTop, LeftBottom, RightBottom, End }
 
     public const int MaxStageRatCount = 75;
     int count = 1;
@@ -145,7 +145,7 @@ public class StageBase : MonoBehaviour
     }
 
 
-    // Android good life method
+    // Android's back button
     void AndroidBackBtn()
     {
         if (Input.GetKeyDown(KeyCode.Escape) == true)
@@ -275,7 +275,7 @@ public class StageBase : MonoBehaviour
         {
             if (LineRats[i].GetState() == RatState.WaitLine)
             {
-                if (LineSpots[14].state == LinsState.Null)
+                if (LineSpots[14].state == LineState.Null)
                 {
                     LineSpots[14].Init(LineRats[i]);
                 }
@@ -286,30 +286,30 @@ public class StageBase : MonoBehaviour
         {
             if (i == LineSpots.Length - 1)
             {
-                if (LineSpots[i].state == LinsState.Init)
+                if (LineSpots[i].state == LineState.Init)
                 {
                     LineSpots[i].Rat.GoLine(GetSpotPos(i), LineSpots[i]);
                 }
-                else if ((LineSpots[i - 1].state == LinsState.Null) && ((LineSpots[i].state == LinsState.Arrive) || (LineSpots[i].state == LinsState.Wait)))
+                else if ((LineSpots[i - 1].state == LineState.Null) && ((LineSpots[i].state == LineState.Arrive) || (LineSpots[i].state == LineState.Wait)))
                 {
                     LineSpots[i].Rat.GoLine(GetSpotPos(i - 1), LineSpots[i - 1]);
                     LineSpots[i].Clear();
                 }
-                else if ((LineSpots[i - 1].state != LinsState.Null) && (LineSpots[i].state == LinsState.Arrive))
+                else if ((LineSpots[i - 1].state != LineState.Null) && (LineSpots[i].state == LineState.Arrive))
                 {
                     LineSpots[i].Wait();
                 }
             }
             else
             {
-                if ((LineSpots[i - 1].state == LinsState.Null) && ((LineSpots[i].state == LinsState.Arrive) || (LineSpots[i].state == LinsState.Wait)))
+                if ((LineSpots[i - 1].state == LineState.Null) && ((LineSpots[i].state == LineState.Arrive) || (LineSpots[i].state == LineState.Wait)))
                 {
                     LineSpots[i].Rat.GoLine(GetSpotPos(i - 1), LineSpots[i - 1]);
                     LineSpots[i].Clear();
                     continue;
                 }
 
-                if ((LineSpots[i - 1].state != LinsState.Null) && (LineSpots[i].state == LinsState.Arrive))
+                if ((LineSpots[i - 1].state != LineState.Null) && (LineSpots[i].state == LineState.Arrive))
                 {
                     LineSpots[i].Wait();
                 }
@@ -323,7 +323,7 @@ public class StageBase : MonoBehaviour
         }
         else
         {
-            if (LineSpots[0].state == LinsState.Arrive)
+            if (LineSpots[0].state == LineState.Arrive)
             {
                 if (LineSpots[0].Rat.GetState() != RatState.Eating)
                 {
@@ -817,7 +817,7 @@ public class StageBase : MonoBehaviour
     {
         if (LineRats.Count >= 1)
         {
-            if ((LineSpots[0].state == LinsState.Arrive) || (LineSpots[0].state == LinsState.Wait))
+            if ((LineSpots[0].state == LineState.Arrive) || (LineSpots[0].state == LineState.Wait))
             {
                 if (LineSpots[0].Rat.GetState() != RatState.Eating)
                 {
@@ -857,8 +857,8 @@ public class StageBase : MonoBehaviour
             return;
         }
 
-        bool b = false;
-        uint RatID = RatData.GetRandomRat(ref b);
+        bool isNew = false;
+        uint RatID = RatData.GetRandomRat(ref isNew);
         StageRat rat = RatPoolManager.GetObj<StageRat>(RatID);
 
         rat.gameObject.transform.position = SpawnSpot.position;
@@ -890,13 +890,13 @@ public class StageBase : MonoBehaviour
         }
 
 
-        if (b == true)
+        if (isNew == true)
         {
             Fanfare.Open(RatID);
             PlayerMissionData.ActLastMission();
         }
 
-        SpawnUIRat.SpwanRat(RatID);
+        SpawnUIRat.SpawnRat(RatID);
 
         WaitRats.Add(rat);
         StageRatManager.AddRatID(RatID);
@@ -939,14 +939,14 @@ public class StageBase : MonoBehaviour
         {
             //** 선정된 Rat 중에서 4방향에서 랜덤으로 이동
 
-            Dircetion dir = (Dircetion)Random.Range(0, (int)Dircetion.End);
+            Direction dir = (Direction)Random.Range(0, (int)Direction.End);
 
             // .. 이동거리 정리
             Vector3 start = RatPos;
             Vector3 left = Vector3.zero;
             Vector3 right = Vector3.zero;
 
-            if (dir == Dircetion.LeftTop)
+            if (dir == Direction.LeftTop)
             {
                 // .. 최대 거리를 구함
                 left = GetLeftTop(start, MinMoveDis);
@@ -954,7 +954,7 @@ public class StageBase : MonoBehaviour
                 {
                     // 반대방향
                     left = GetRightBottom(start, MinMoveDis);
-                    float lx = GetMaxDis(start, AroundSections[Section], Dircetion.RightBottom);
+                    float lx = GetMaxDis(start, AroundSections[Section], Direction.RightBottom);
                     right = GetRightBottom(start, lx);
                 }
                 else
@@ -966,14 +966,14 @@ public class StageBase : MonoBehaviour
                 float time = Random.Range(0f, 1f);
                 Des = Vector3.Lerp(left, right, time);
             }
-            else if (dir == Dircetion.RightTop)
+            else if (dir == Direction.RightTop)
             {
                 left = GetRightTop(start, MinMoveDis);
                 if ((left.x > AroundSections[Section].RightBottom.position.x) || (left.y > AroundSections[Section].LeftTop.position.y))
                 {
                     // 반대방향
                     left = GetLeftBottom(start, MinMoveDis);
-                    float lx = GetMaxDis(start, AroundSections[Section], Dircetion.LeftBottom);
+                    float lx = GetMaxDis(start, AroundSections[Section], Direction.LeftBottom);
                     right = GetLeftBottom(start, lx);
                 }
                 else
@@ -985,14 +985,14 @@ public class StageBase : MonoBehaviour
                 float time = Random.Range(0f, 1f);
                 Des = Vector3.Lerp(left, right, time);
             }
-            else if (dir == Dircetion.LeftBottom)
+            else if (dir == Direction.LeftBottom)
             {
                 left = GetLeftBottom(start, MinMoveDis);
                 if ((left.x < AroundSections[Section].LeftTop.position.x) || (left.y < AroundSections[Section].RightBottom.position.y))
                 {
                     // 반대방향
                     left = GetRightTop(start, MinMoveDis);
-                    float lx = GetMaxDis(start, AroundSections[Section], Dircetion.RightTop);
+                    float lx = GetMaxDis(start, AroundSections[Section], Direction.RightTop);
                     right = GetRightTop(start, lx);
                 }
                 else
@@ -1004,14 +1004,14 @@ public class StageBase : MonoBehaviour
                 float time = Random.Range(0f, 1f);
                 Des = Vector3.Lerp(left, right, time);
             }
-            else if (dir == Dircetion.RightBottom)
+            else if (dir == Direction.RightBottom)
             {
                 left = GetRightBottom(start, MinMoveDis);
                 if ((left.x > AroundSections[Section].RightBottom.position.x) || (left.y < AroundSections[Section].RightBottom.position.y))
                 {
                     // 반대방향
                     left = GetLeftTop(start, MinMoveDis);
-                    float lx = GetMaxDis(start, AroundSections[Section], Dircetion.LeftTop);
+                    float lx = GetMaxDis(start, AroundSections[Section], Direction.LeftTop);
                     right = GetLeftTop(start, lx);
                 }
                 else
@@ -1043,9 +1043,9 @@ public class StageBase : MonoBehaviour
         return Des;
     }
 
-    float GetMaxDis(Vector3 Start, Section section, Dircetion direction)
+    float GetMaxDis(Vector3 Start, Section section, Direction direction)
     {
-        if (direction == Dircetion.LeftTop)
+        if (direction == Direction.LeftTop)
         {
             // .. 최대 거리를 구함
             float x = Mathf.Abs(Start.x - MathSystem.GetYPytha(Start, -130, section.LeftTop.position.x).x);
@@ -1060,7 +1060,7 @@ public class StageBase : MonoBehaviour
             }
             return x;
         }
-        else if (direction == Dircetion.RightTop)
+        else if (direction == Direction.RightTop)
         {
             float x = Mathf.Abs(Start.x - MathSystem.GetYPytha(Start, 130, section.RightBottom.position.x).x);
             x = Mathf.Clamp(x, MinMoveDis, MaxMoveDis);
@@ -1074,7 +1074,7 @@ public class StageBase : MonoBehaviour
             }
             return x;
         }
-        else if (direction == Dircetion.LeftBottom)
+        else if (direction == Direction.LeftBottom)
         {
             float x = Mathf.Abs(Start.x - MathSystem.GetYPytha(Start, -20, section.LeftTop.position.x).x);
             x = Mathf.Clamp(x, MinMoveDis, MaxMoveDis);
@@ -1088,7 +1088,7 @@ public class StageBase : MonoBehaviour
             }
             return x;
         }
-        else if (direction == Dircetion.RightBottom)
+        else if (direction == Direction.RightBottom)
         {
             float x = Mathf.Abs(Start.x - MathSystem.GetYPytha(Start, 20, section.RightBottom.position.x).x);
             x = Mathf.Clamp(x, MinMoveDis, MaxMoveDis);

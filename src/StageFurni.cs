@@ -24,9 +24,9 @@ public class StageFurni : MonoBehaviour {
 		return ID;
 	}
 
-	public List<Vector3> GetLather()
+	public List<Vector3> GetLadder()
 	{
-		return EquipPrefab.GetLather();
+		return EquipPrefab.GetLadder();
 	}
 
 	public float GetQuter()
@@ -50,10 +50,10 @@ public class StageFurni : MonoBehaviour {
 		//아래는 널레퍼 익셉션 잡기용코드
 		if(!ItemPrefabs.ContainsKey(ID))
 		{
-			GameObject yaho = Instantiate(Resources.Load(GetLocalData.GetFurniPrefabPath(ID))) as GameObject;
-			ControlObject.SetParent(transform, yaho.transform,Vector3.one);
+			GameObject prefab = Instantiate(Resources.Load(GetLocalData.GetFurniPrefabPath(ID))) as GameObject;
+			ControlObject.SetParent(transform, prefab.transform,Vector3.one);
 
-			ItemPrefabs[ID] = yaho.GetComponent<FurniPrefab>();
+			ItemPrefabs[ID] = prefab.GetComponent<FurniPrefab>();
 		}
 
 		EquipPrefab = ItemPrefabs[ID];

@@ -49,9 +49,9 @@ public class StageItem : MonoBehaviour {
 		//아래는 널레퍼 익셉션 잡기용코드
 		if(!ItemPrefabs.ContainsKey(ID))
 		{
-			GameObject yaho = Instantiate<GameObject>(ShotManager.Items[ID]);
-			ControlObject.SetParent(transform, yaho.transform, Vector3.one, yaho.transform.localRotation.eulerAngles);
-			ItemPrefabs[ID] = yaho.GetComponent<ItemPrefab>();
+			GameObject prefab = Instantiate<GameObject>(ShotManager.Items[ID]);
+			ControlObject.SetParent(transform, prefab.transform, Vector3.one, prefab.transform.localRotation.eulerAngles);
+			ItemPrefabs[ID] = prefab.GetComponent<ItemPrefab>();
 		}
 
 		EquipPrefab = ItemPrefabs[ID];

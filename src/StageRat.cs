@@ -256,13 +256,13 @@ public class StageRat : MonoBehaviour
 		state = RatState.WaitLine;
 	}
 
-	public void GoLine(Vector3 _Paths,LineSpot _spot)
+	public void GoLine(Vector3 _Pos,LineSpot _spot)
 	{
 		StopAllCoroutines();
-		StartCoroutine(AsyncGoLine(_Paths, _spot));
+		StartCoroutine(AsyncGoLine(_Pos, _spot));
 	}
 
-	public IEnumerator AsyncGoLine(Vector3 Paths,LineSpot spot) {
+	public IEnumerator AsyncGoLine(Vector3 Pos,LineSpot spot) {
 		PlayAni(AniState.Walk);
 		state = RatState.MoveLine;
 		spot.Setting(this);
@@ -273,7 +273,7 @@ public class StageRat : MonoBehaviour
 
 		time = 0;
 		Start = transform.position;
-		End = Paths;
+		End = Pos;
 
 		Distance = Vector3.Distance(Start, End);
 		transform.LookAt(End);
@@ -496,7 +496,7 @@ public class StageRat : MonoBehaviour
 		float time = 0;
 		float Distance = 0;
 		Vector3 End = Vector3.zero;
-		List<Vector3> Paths = furni.GetLather();
+		List<Vector3> Paths = furni.GetLadder();
 		PlayAni(AniState.Walk);
 		for (int i = 0; i < Paths.Count; i++)
 		{

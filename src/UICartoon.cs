@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class UICartoon : UIBase
 {
     public static bool CartoonFlag = false;
-    List<Texture> cartoonSprites;
+    List<Texture> cartoonTextures;
     public RawImage image;
     public Button Next;
     public Button Prev;
@@ -37,7 +37,7 @@ public class UICartoon : UIBase
             Check = !Check;
             yield return new WaitForSeconds(1);
         }
-        image.texture = cartoonSprites[Page];
+        image.texture = cartoonTextures[Page];
     }
 
     public IEnumerator Setting(uint ID, UIBase ui) // 카툰 세팅
@@ -62,18 +62,18 @@ public class UICartoon : UIBase
 
         StartCoroutine(Load()); // 로딩 화면
 
-        string Car;
+        string BundleName;
 
         if (ID <= 10)
         {
-            Car = "/cartoon";
+            BundleName = "/cartoon";
         }
         else
         {
-            Car = "/cartoon2";
+            BundleName = "/cartoon2";
         }
 
-        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets", Car);
+        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets", BundleName);
         Debug.Log(BundlePath);
         using (WWW www = WWW.LoadFromCacheOrDownload(BundlePath, 0))
         {
@@ -87,7 +87,7 @@ public class UICartoon : UIBase
             AssetBundle bundle = www.assetBundle;
             uint Cuts = CSVData.CSVStory.GetStoryCuts(ID) + 1;
 
-            cartoonSprites = new List<Texture>();
+            cartoonTextures = new List<Texture>();
 
             for (int k = 0; k < Cuts; ++k)
             {
@@ -97,7 +97,7 @@ public class UICartoon : UIBase
                 yield return request;
                 Texture2D tex = request.asset as Texture2D;
                 Resources.UnloadUnusedAssets();
-                cartoonSprites.Add(tex);
+                cartoonTextures.Add(tex);
             }
 
             bundle.Unload(false);
@@ -108,15 +108,15 @@ public class UICartoon : UIBase
         }
         Loading = false;
         Page = 0;
-        image.texture = cartoonSprites[Page];
+        image.texture = cartoonTextures[Page];
 
         Next.onClick.AddListener(delegate ()
         {
-            if (Page < cartoonSprites.Count - 1)
+            if (Page < cartoonTextures.Count - 1)
             {
                 Prev.transform.parent.gameObject.SetActive(true);
-                image.texture = cartoonSprites[++Page];
-                if (Page == cartoonSprites.Count - 2)
+                image.texture = cartoonTextures[++Page];
+                if (Page == cartoonTextures.Count - 2)
                 {
                     Next.transform.parent.gameObject.SetActive(false);
                     EndBtn.transform.parent.gameObject.SetActive(true);
@@ -129,7 +129,7 @@ public class UICartoon : UIBase
             if (Page > 0)
             {
                 Next.transform.parent.gameObject.SetActive(true);
-                image.texture = cartoonSprites[--Page];
+                image.texture = cartoonTextures[--Page];
                 EndBtn.transform.parent.gameObject.SetActive(false);
                 if (Page == 0)
                 {
@@ -183,18 +183,18 @@ public class UICartoon : UIBase
 
         StartCoroutine(Load()); // 로딩 화면
 
-        string Car;
+        string BundleName;
 
         if (ID <= 10)
         {
-            Car = "/cartoon";
+            BundleName = "/cartoon";
         }
         else
         {
-            Car = "/cartoon2";
+            BundleName = "/cartoon2";
         }
 
-        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets", Car);
+        string BundlePath = HUM_StringControl.Func.PlusStrings("jar:file://", Application.dataPath, "!/assets", BundleName);
         Debug.Log(BundlePath);
         using (WWW www = WWW.LoadFromCacheOrDownload(BundlePath, 0))
         {
@@ -207,7 +207,7 @@ public class UICartoon : UIBase
             }
             AssetBundle bundle = www.assetBundle;
             uint Cuts = CSVData.CSVStory.GetStoryCuts(ID) + 1;
-            cartoonSprites = new List<Texture>();
+            cartoonTextures = new List<Texture>();
 
             for (int k = 0; k < Cuts; ++k)
             {
@@ -217,7 +217,7 @@ public class UICartoon : UIBase
                 yield return request;
                 Texture2D tex = request.asset as Texture2D;
                 Resources.UnloadUnusedAssets();
-                cartoonSprites.Add(tex);
+                cartoonTextures.Add(tex);
             }
 
             bundle.Unload(false);
@@ -228,16 +228,16 @@ public class UICartoon : UIBase
         }
         Loading = false;
         Page = 0;
-        image.texture = cartoonSprites[Page];
+        image.texture = cartoonTextures[Page];
 
         Next.onClick.AddListener(delegate ()
         {
-            if (Page < cartoonSprites.Count - 1)
+            if (Page < cartoonTextures.Count - 1)
             {
                 Prev.transform.parent.gameObject.SetActive(true);
-                image.texture = cartoonSprites[++Page];
+                image.texture = cartoonTextures[++Page];
                 Debug.Log("Page : " + Page);
-                if (Page == cartoonSprites.Count - 2)
+                if (Page == cartoonTextures.Count - 2)
                 {
                     Next.transform.parent.gameObject.SetActive(false);
                     EndBtn.transform.parent.gameObject.SetActive(true);
@@ -251,7 +251,7 @@ public class UICartoon : UIBase
             {
                 Next.transform.parent.gameObject.SetActive(true);
                 EndBtn.transform.parent.gameObject.SetActive(false);
-                image.texture = cartoonSprites[--Page];
+                image.texture = cartoonTextures[--Page];
                 if (Page == 0)
                 {
                     Prev.transform.parent.gameObject.SetActive(false);

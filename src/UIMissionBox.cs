@@ -166,7 +166,7 @@ public class UIMissionBox : MonoBehaviour
             Mission1RewardImage.sprite = GetSprite(missionReward);
 
             #region NewCheck
-            if (NewDataManager.GetInclueMissionNew(ID, 0))
+            if (NewDataManager.GetIncludeMissionNew(ID, 0))
             {
                 Mission1Complete.gameObject.SetActive(false);
             }
@@ -184,7 +184,7 @@ public class UIMissionBox : MonoBehaviour
             Mission2RewardImage.sprite = GetSprite(missionReward2);
 
             #region NewCheck
-            if (NewDataManager.GetInclueMissionNew(ID, 1))
+            if (NewDataManager.GetIncludeMissionNew(ID, 1))
             {
                 Mission2Complete.gameObject.SetActive(false);
             }
@@ -202,7 +202,7 @@ public class UIMissionBox : MonoBehaviour
             Mission3RewardImage.sprite = GetSprite(mission3Reward);
 
             #region NewCheck
-            if (NewDataManager.GetInclueMissionNew(ID, 2))
+            if (NewDataManager.GetIncludeMissionNew(ID, 2))
             {
                 Mission3Complete.gameObject.SetActive(false);
             }
@@ -213,7 +213,7 @@ public class UIMissionBox : MonoBehaviour
             #endregion
 
             #region NewCheck
-            if (!NewDataManager.GetInclueMissionComlpleteNew((int)ID))
+            if (!NewDataManager.GetIncludeMissionCompleteNew((int)ID))
             {
                 if (ID <= PlayerMissionData.GetCompleteCount() - 1)
                 {
@@ -255,7 +255,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission1RewardImage.sprite = GetSprite(missionReward);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 0))
+                if (NewDataManager.GetIncludeMissionNew(ID, 0))
                 {
                     Mission1Complete.gameObject.SetActive(false);
                 }
@@ -273,7 +273,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission2RewardImage.sprite = GetSprite(missionReward2);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 1))
+                if (NewDataManager.GetIncludeMissionNew(ID, 1))
                 {
                     Mission2Complete.gameObject.SetActive(false);
                 }
@@ -292,7 +292,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission3RewardImage.sprite = GetSprite(missionReward3);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 2))
+                if (NewDataManager.GetIncludeMissionNew(ID, 2))
                 {
                     Mission3Complete.gameObject.SetActive(false);
                 }
@@ -303,7 +303,7 @@ public class UIMissionBox : MonoBehaviour
                 #endregion
 
                 #region NewCheck
-                if (!NewDataManager.GetInclueMissionComlpleteNew((int)ID))
+                if (!NewDataManager.GetIncludeMissionCompleteNew((int)ID))
                 {
                     Complete.gameObject.SetActive(true);
                 }
@@ -325,7 +325,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission1RewardImage.sprite = GetSprite(missionReward);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 0))
+                if (NewDataManager.GetIncludeMissionNew(ID, 0))
                 {
                     Mission1Complete.gameObject.SetActive(false);
                 }
@@ -343,7 +343,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission2RewardImage.sprite = GetSprite(missionReward2);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 1))
+                if (NewDataManager.GetIncludeMissionNew(ID, 1))
                 {
                     Mission2Complete.gameObject.SetActive(false);
                 }
@@ -361,7 +361,7 @@ public class UIMissionBox : MonoBehaviour
                 Mission3RewardImage.sprite = GetSprite(missionReward3);
 
                 #region NewCheck
-                if (NewDataManager.GetInclueMissionNew(ID, 2))
+                if (NewDataManager.GetIncludeMissionNew(ID, 2))
                 {
                     Mission3Complete.gameObject.SetActive(false);
                 }

@@ -1,5 +1,5 @@
 /*
- * The small picture of the rat that was just called, shown for a moment (SpwanRat). A new rat
+ * The small picture of the rat that was just called, shown for a moment (SpawnRat). A new rat
  * shows its picture and starts the moment again.
  */
 using UnityEngine;
@@ -12,7 +12,7 @@ public class UISpawnRat : MonoBehaviour
     const float ShowTime = 1.5f;
     float LeftTime = 0f;
 
-    public void SpwanRat(uint id)
+    public void SpawnRat(uint id)
     {
         Shot.texture = Resources.Load<Texture2D>(GetLocalData.GetRatShotPath(id));
         LeftTime = ShowTime;

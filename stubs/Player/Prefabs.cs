@@ -72,9 +72,9 @@ public static class Prefabs
         furni.Quternion = 180f;
         furni.state = AniState.Sit;
 
-        furni.Lather = Child("Lather", go.transform, 0f, 0f).transform;
-        Child("0", furni.Lather, -1.5f, 0f);
-        Child("1", furni.Lather, -1.5f, 1.5f);
+        furni.Ladder = Child("Ladder", go.transform, 0f, 0f).transform;
+        Child("0", furni.Ladder, -1.5f, 0f);
+        Child("1", furni.Ladder, -1.5f, 1.5f);
 
         furni.Path = Child("Path", go.transform, 0f, 0f).transform;
         Child("0", furni.Path, -1f, 1.5f);
