@@ -64,8 +64,7 @@ public class CSVBackGround : CSVControll
 
     public static List<uint> GetBGKeys()
     {
-        List<uint> keys = new List<uint>(BGDatas.Keys);
-        return keys;
+        return new List<uint>(BGDatas.Keys);
     }
 
     public static string GetBGExplain(uint ID)

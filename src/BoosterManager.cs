@@ -72,7 +72,7 @@ public class BoosterManager
 				NewTutorial.CheckStep(Tutorial_Step.PlayBooster_25);
 			}
 			LeftCount = 0;
-			PlayerMissionData.ActMission(2);
+			PlayerMissionData.ActMission(MissionData.Mission.UseBooster);
 			Booster = false;
 			DataManager.SaveData();
 		}

@@ -96,7 +96,6 @@ public class CSVFood : CSVControll
 
     public static List<uint> GetFoodKeys()
     {
-        List<uint> keys = new List<uint>(FoodDatas.Keys);
-        return keys;
+        return new List<uint>(FoodDatas.Keys);
     }
 }

@@ -84,7 +84,6 @@ public class CSVFurni : CSVControll
     {
         // Returns a new list whose order follows the dictionary's enumeration, not necessarily ID
         // order.
-        List<uint> keys = new List<uint>(FurniDatas.Keys);
-        return keys;
+        return new List<uint>(FurniDatas.Keys);
     }
 }

@@ -31,75 +31,51 @@ public class ControlScene
 public static class GetLocalData
 {
     public static string GetItemPrefabPath(uint id) {
-        var path = "Item/";
-        path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-        return path;
+        return HUM_StringControl.Func.PlusStrings("Item/", id.ToString());
     }
 	public static string GetFurniPrefabPath(uint id)
 	{
-		var path = "Furni/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("Furni/", id.ToString());
 	}
 	public static string GetRatShotPath(uint id)
 	{
-		var path = "RatShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("RatShot/", id.ToString());
 	}
 	public static string GetItemShotPath(uint id)
 	{
-		var path = "ItemShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("ItemShot/", id.ToString());
 	}
 	public static string GetFoodShotPath(uint id)
 	{
-		var path = "FoodShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("FoodShot/", id.ToString());
 	}
 	public static string GetStoryShotPath(uint id)
 	{
-		var path = "StoryShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("StoryShot/", id.ToString());
 	}
 	public static string GetBGShotPath(uint id)
 	{
-		var path = "BGShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("BGShot/", id.ToString());
 	}
 	public static string GetTutorialPath(int id)
 	{
-		var path = "Tutorial/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("Tutorial/", id.ToString());
 	}
 	public static string GetBGPath(uint id)
 	{
-		var path = "BG/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("BG/", id.ToString());
 	}
 	public static string GetMapMatPath(uint id)
 	{
-		var path = "MapMat/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("MapMat/", id.ToString());
 	}
 	public static string GetFurniShotPath(uint id)
 	{
-		var path = "FurniShot/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("FurniShot/", id.ToString());
 	}
 	public static string GetCartoonPath(uint id,uint Cut)
 	{
-		var path = "Cartoon/";
-		path = HUM_StringControl.Func.PlusStrings(path, id.ToString(), "/", Cut.ToString());
-		return path;
+		return HUM_StringControl.Func.PlusStrings("Cartoon/", id.ToString(), "/", Cut.ToString());
 	}
 }
 public class MathSystem  {

@@ -87,8 +87,7 @@ public class CSVItem : CSVControll
 
     public static List<uint> GetItemKeys()
     {
-        List<uint> keys = new List<uint>(ItemDatas.Keys);
-        return keys;
+        return new List<uint>(ItemDatas.Keys);
     }
 
     public override void LoadData()

@@ -74,7 +74,6 @@ public class CSVRatData : CSVControll
 
     public static List<uint> GetRatKeys()
     {
-        List<uint> keys = new List<uint>(RatDatas.Keys);
-        return keys;
+        return new List<uint>(RatDatas.Keys);
     }
 }

@@ -460,11 +460,10 @@ public class StageBase : MonoBehaviour
 
     Vector3 GetRanSectionPos(int _Section)
     {
-        Vector3 pos = new Vector3
+        return new Vector3
             (Random.Range(AroundSections[_Section].LeftTop.position.x, AroundSections[_Section].RightBottom.position.x),
                         Random.Range(AroundSections[_Section].LeftTop.position.y, AroundSections[_Section].RightBottom.position.y),
                         Random.Range(AroundSections[_Section].LeftTop.position.z, AroundSections[_Section].RightBottom.position.z));
-        return pos;
     }
 
     Vector3 GetSpotPos(int index)
@@ -525,7 +524,7 @@ public class StageBase : MonoBehaviour
                 for (int i = LineCount; i < startCount; i++)
                 {
                     StageRat rat = RatPoolManager.GetObj<StageRat>(DataManager.dataclass.StageRat.RatIDDatas[i]);
-                    int ran = Random.Range(0, 5);
+                    int ran = Random.Range(0, SectionCount);
                     rat.InitSection(ran, GetRanSectionPos(ran), GetDesForState);
                     rat.Wait();
                     WaitRats.Add(rat);
@@ -862,7 +861,7 @@ public class StageBase : MonoBehaviour
         StageRat rat = RatPoolManager.GetObj<StageRat>(RatID);
 
         rat.gameObject.transform.position = SpawnSpot.position;
-        int ran = Random.Range(0, 5);
+        int ran = Random.Range(0, SectionCount);
         rat.Init(GetDesForState, ran);
 
         // var 4 Sound

@@ -40,8 +40,7 @@ public class StageFood : MonoBehaviour
 	//사육장에 있는 레벨프리팹에서 현재레벨을 가져와 그 레벨의 프리팹을 효율적으로 띄운다.
 	void OnPrefabLevel(Transform trans)
 	{
-		int level = 0;
-		level = PlayerFoodData.GetFoodLevel();
+		int level = PlayerFoodData.GetFoodLevel();
 		for(int i=0; i< trans.childCount; i++)
 		{
 			//레벨이 맞지 않는 프리팹은 끈다.
@@ -165,7 +164,7 @@ public class StageFood : MonoBehaviour
 			col = gameObject.GetComponent<BoxCollider>();
 		}
 		UIClover.Setting(CSVFood.GetFoodClover((uint)PlayerFoodData.GetFoodLevel()));
-		PlayerMissionData.ActMission(1);
+		PlayerMissionData.ActMission(MissionData.Mission.EatFood);
 		col.enabled = true;
 		if(NewTutorial.GetStep() == Tutorial_Step.WaitEating_6)
 		{
