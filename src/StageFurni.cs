@@ -8,7 +8,7 @@ public class StageFurni : MonoBehaviour {
 	private uint ID;
 	private uint Clover = 0;
 
-	private Dictionary<uint,FurniPrefab> ItemPrefabs = new Dictionary<uint,FurniPrefab>();
+	private Dictionary<uint,FurniPrefab> FurniPrefabs = new Dictionary<uint,FurniPrefab>();
 	private FurniPrefab EquipPrefab;
 
 	public UIItemClover UIClover;
@@ -48,15 +48,15 @@ public class StageFurni : MonoBehaviour {
 			EquipPrefab.OffPrefab();
 		}
 		//아래는 널레퍼 익셉션 잡기용코드
-		if(!ItemPrefabs.ContainsKey(ID))
+		if(!FurniPrefabs.ContainsKey(ID))
 		{
 			GameObject prefab = Instantiate(Resources.Load(GetLocalData.GetFurniPrefabPath(ID))) as GameObject;
 			ControlObject.SetParent(transform, prefab.transform,Vector3.one);
 
-			ItemPrefabs[ID] = prefab.GetComponent<FurniPrefab>();
+			FurniPrefabs[ID] = prefab.GetComponent<FurniPrefab>();
 		}
 
-		EquipPrefab = ItemPrefabs[ID];
+		EquipPrefab = FurniPrefabs[ID];
 
 		EquipPrefab.OnPrefab();
 
