@@ -10,11 +10,6 @@ using Xunit;
 
 public class BoosterTests
 {
-    static string Text(string path)
-    {
-        return GameRun.Find(path).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void BoosterCallsItsRatsThenCoolsDown()
     {
@@ -25,10 +20,10 @@ public class BoosterTests
             GameRun.Tap("Stage/UI/Booster/BoosterBtn");
             Assert.Null(Host.Find("Stage/UI/Booster"));
             GameRun.Find("Stage/UI/BoosterAni");
-            Assert.Equal("5", Text("Stage/UI/BoosterText"));
+            Assert.Equal("5", GameRun.Text("Stage/UI/BoosterText"));
             Assert.True(GameRun.Find("Stage/UI/Guage/Fill").GetComponent<Image>().fillAmount > 0f);
             GameRun.Until(() => StartTests.Rats().Count == 5, 25, "the first rat called");
-            Assert.Equal("4", Text("Stage/UI/BoosterText"));
+            Assert.Equal("4", GameRun.Text("Stage/UI/BoosterText"));
 
             // Refused while it runs: the window stays open.
             GameRun.Tap("Stage/UI/Menu/BoosterBtn");
@@ -43,9 +38,9 @@ public class BoosterTests
             Assert.Equal(1u, saved.MissionProgress[2]);
 
             GameRun.Tap("Stage/UI/Menu/BoosterBtn", 0);
-            Assert.Equal("2:30", Text("Stage/UI/Booster/CoolTime"));
+            Assert.Equal("2:30", GameRun.Text("Stage/UI/Booster/CoolTime"));
             Host.Step(30);
-            Assert.Equal("2:28", Text("Stage/UI/Booster/CoolTime"));
+            Assert.Equal("2:28", GameRun.Text("Stage/UI/Booster/CoolTime"));
             GameRun.Tap("Stage/UI/Booster/BoosterBtn");
             Assert.False(BoosterManager.GetBooster());
             GameRun.Find("Stage/UI/Booster");
@@ -70,7 +65,7 @@ public class BoosterTests
         GameRun.Tap("Stage/UI/Menu/BoosterBtn");
         GameRun.Tap("Stage/UI/Booster/DotoriBtn", 0);
         Assert.Equal(0u, GameRun.Saved().Dotori);
-        Assert.Equal("3:00", Text("Stage/UI/DotoriBoosterText"));
+        Assert.Equal("3:00", GameRun.Text("Stage/UI/DotoriBoosterText"));
         GameRun.Find("Stage/UI/DotoriBoosterAni");
 
         // Steps until done, at most up to frame limit since the tap.
@@ -83,11 +78,11 @@ public class BoosterTests
             }
             Assert.True(done(), "not by frame " + limit);
         }
-        Until(() => Text("Stage/UI/DotoriBoosterText") == "2:59", 20);
+        Until(() => GameRun.Text("Stage/UI/DotoriBoosterText") == "2:59", 20);
         // A rat eats from the bowl the booster filled; its clovers are collected, the bowl filled again.
         Until(() => DataManager.dataclass.Clover == 5, 200);
         Assert.Equal(5u, GameRun.Saved().Clover);
-        Until(() => Host.Find("Stage/Foods/Food0/Full") != null, frames + 21);
+        Until(() => GameRun.On("Stage/Foods/Food0/Full"), frames + 21);
         Until(() => BoosterManager.GetDotoriBooster() == false, 3600);
         Assert.Equal(3600, frames);
         Assert.Null(Host.Find("Stage/UI/DotoriBoosterAni"));

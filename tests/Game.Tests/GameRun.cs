@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using DataClass;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +36,10 @@ static class GameRun
         return go;
     }
 
+    public static bool On(string path) => Host.Find(path) != null;
+
+    public static string Text(string path) => Find(path).GetComponent<Text>().text;
+
     public static void Tap(string path, int frames = 1)
     {
         Host.Tap(Find(path));
@@ -59,10 +64,15 @@ static class GameRun
         return JsonUtility.FromJson<SaveData>(File.ReadAllText(Path.Combine(SaveDir, "save.json")));
     }
 
+    public static void CartoonLoaded()
+    {
+        Until(() => On("Stage/UI/Cartoon/Next/Btn") && UICartoon.CartoonFlag == false, 100, "cartoon loaded");
+    }
+
     // Closes the first start's cartoon, which starts the tutorial.
     public static void SkipCartoon()
     {
-        Until(() => Host.Find("Stage/UI/Cartoon/Next/Btn") != null && UICartoon.CartoonFlag == false, 100, "cartoon loaded");
+        CartoonLoaded();
         Tap("Stage/UI/Cartoon/Out/Btn");
     }
 }

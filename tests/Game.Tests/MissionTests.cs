@@ -6,15 +6,12 @@ using System.Collections.Generic;
 using DataClass;
 using Missions;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MissionTests
 {
     const string Box = "Stage/UI/Mission/Boxes/Box";
 
-    static bool On(string path) => Host.Find(path) != null;
-    static string Text(string path) => GameRun.Find(path).GetComponent<Text>().text;
 
     static void CallRat()
     {
@@ -45,10 +42,10 @@ public class MissionTests
 
         GameRun.Tap("Stage/UI/Menu/MissionBtn");
         // The stamps animate first; the rewards come after.
-        Assert.True(On(Box + "0/BG/Mission1/Complete"));
+        Assert.True(GameRun.On(Box + "0/BG/Mission1/Complete"));
         Assert.Equal(0u, GameRun.Saved().Clover);
         GameRun.Until(() => GameRun.Saved().NewData.CompleteNew.Count == 0, 200, "rewards given");
-        GameRun.Until(() => On(Box + "0/Complete"), 20, "box 0 set again");
+        GameRun.Until(() => GameRun.On(Box + "0/Complete"), 20, "box 0 set again");
 
         saved = GameRun.Saved();
         Assert.Empty(saved.NewData.MissionNew);
@@ -60,18 +57,18 @@ public class MissionTests
         Assert.Equal(1, saved.MissionCount);
         for (int i = 1; i <= 3; i++)
         {
-            Assert.True(On(Box + "0/BG/Mission" + i + "/Complete"));
+            Assert.True(GameRun.On(Box + "0/BG/Mission" + i + "/Complete"));
         }
-        Assert.True(On(Box + "1/BG") && !On(Box + "1/Lock") && !On(Box + "1/Complete"));
-        Assert.Equal("0", Text(Box + "1/BG/Mission1/Progress"));
-        Assert.Equal("5", Text(Box + "1/BG/Mission1/Goal"));
-        Assert.True(On(Box + "2/Lock") && !On(Box + "2/BG"));
+        Assert.True(GameRun.On(Box + "1/BG") && !GameRun.On(Box + "1/Lock") && !GameRun.On(Box + "1/Complete"));
+        Assert.Equal("0", GameRun.Text(Box + "1/BG/Mission1/Progress"));
+        Assert.Equal("5", GameRun.Text(Box + "1/BG/Mission1/Goal"));
+        Assert.True(GameRun.On(Box + "2/Lock") && !GameRun.On(Box + "2/BG"));
 
         // Opened again: nothing is new, nothing is given twice.
         GameRun.Tap("Stage/UI/Mission/Close");
         GameRun.Tap("Stage/UI/Menu/MissionBtn", 100);
         Assert.Equal(100u, GameRun.Saved().Clover);
-        Assert.True(On(Box + "0/Complete"));
+        Assert.True(GameRun.On(Box + "0/Complete"));
     }
 
     [Fact]
@@ -83,9 +80,9 @@ public class MissionTests
         GameRun.Start(save);
 
         GameRun.Tap("Stage/UI/Menu/MissionBtn");
-        Assert.Equal("2", Text(Box + "2/BG/Mission1/Progress"));
+        Assert.Equal("2", GameRun.Text(Box + "2/BG/Mission1/Progress"));
         Assert.Equal(2u, GameRun.Saved().MissionProgress[0]);
-        Assert.True(On(Box + "1/Complete") && !On(Box + "2/Complete") && !On(Box + "2/Lock"));
+        Assert.True(GameRun.On(Box + "1/Complete") && !GameRun.On(Box + "2/Complete") && !GameRun.On(Box + "2/Lock"));
 
         // The rat called (rat 4, seen already) adds no kind.
         GameRun.Tap("Stage/UI/Mission/Close");

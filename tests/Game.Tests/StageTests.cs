@@ -31,11 +31,6 @@ public class StageTests
         return Vector3.Distance(r.transform.position, new Vector3(x, y, 0f)) < 0.05f;
     }
 
-    static string Txt(string path)
-    {
-        return GameRun.Find(path).GetComponent<Text>().text;
-    }
-
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -53,11 +48,11 @@ public class StageTests
         GameRun.Tap("Stage/Room");
         Assert.Equal(0f, fill.fillAmount);
         StageRat rat = Assert.Single(Rats(stage), r => r.gameObject.activeSelf && r.Sky.activeSelf);
-        Assert.Equal(allSeen, Host.Find("Stage/UI/Fanfare") == null);
+        Assert.Equal(allSeen, !GameRun.On("Stage/UI/Fanfare"));
         if (!allSeen)
         {
             Assert.Equal("RatShot/" + rat.ID, GameRun.Find("Stage/UI/Fanfare/Shot").GetComponent<RawImage>().texture.name);
-            Assert.Equal(new[] { "Gray", "Brown", "White", "Black", "Gold" }[rat.ID], Txt("Stage/UI/Fanfare/Name"));
+            Assert.Equal(new[] { "Gray", "Brown", "White", "Black", "Gold" }[rat.ID], GameRun.Text("Stage/UI/Fanfare/Name"));
             // It closes by itself after 3 seconds.
             Host.Step(60);
             Assert.Null(Host.Find("Stage/UI/Fanfare"));
@@ -111,15 +106,15 @@ public class StageTests
         GameRun.Until(() => At(rat, 0f, -4.4f), 100, "the rat walks to the bowl");
         Host.Step(110);
         GameRun.Find("Stage/Foods/Food0/Full");
-        GameRun.Until(() => Host.Find("Stage/Foods/Food0/Clover") != null, 20, "eaten after 6 s");
+        GameRun.Until(() => GameRun.On("Stage/Foods/Food0/Clover"), 20, "eaten after 6 s");
         Assert.Null(Host.Find("Stage/Foods/Food0/Full"));
-        Assert.Equal("12", Txt("Stage/Foods/Food0/Clover/Count"));
+        Assert.Equal("12", GameRun.Text("Stage/Foods/Food0/Clover/Count"));
         SaveData saved = GameRun.Saved();
         Assert.Equal(1u, saved.MissionProgress[1]);
         Assert.Empty(saved.StageRat.RatIDDatas);
 
-        GameRun.Until(() => Host.Find("Stage/Items/Item0/Clover") != null, 600, "the rat plays with the item");
-        Assert.Equal("20", Txt("Stage/Items/Item0/Clover/Count"));
+        GameRun.Until(() => GameRun.On("Stage/Items/Item0/Clover"), 600, "the rat plays with the item");
+        Assert.Equal("20", GameRun.Text("Stage/Items/Item0/Clover/Count"));
         Assert.Null(Host.Find("Stage/UI/Gift"));
         GameRun.Until(() => !rat.gameObject.activeSelf, 600, "the rat leaves");
         GameRun.Find("Stage/UI/Gift");
@@ -146,7 +141,7 @@ public class StageTests
         save.Clover = 100;
         StageBase stage = GameRun.Start(save);
         GameRun.Tap("Stage/Foods/Food0");
-        GameRun.Until(() => Host.Find("Stage/Foods/Food0/Clover") != null, 300, "the bubble shows");
+        GameRun.Until(() => GameRun.On("Stage/Foods/Food0/Clover"), 300, "the bubble shows");
         GameRun.Tap("Stage/Foods/Food0/Clover");
         Assert.Null(Host.Find("Stage/Foods/Food0/Clover"));
         Assert.Equal(105u, GameRun.Saved().Clover);

@@ -12,7 +12,6 @@ public class StoryTests
 {
     const string UI = "Stage/UI/", Car = UI + "Cartoon/", Box = UI + "Story/Boxes/Story";
 
-    static bool On(string path) => Host.Find(path) != null;
     static string Tex(string path) => GameRun.Find(path).GetComponent<RawImage>().texture.name;
 
     static void StartWithStories(params int[] ids)
@@ -23,7 +22,6 @@ public class StoryTests
         GameRun.Start(save);
     }
 
-    static void Loaded() => GameRun.Until(() => On(Car + "Next/Btn") && !UICartoon.CartoonFlag, 100, "cartoon loaded");
 
     [Fact]
     public void StoryWindowShowsStoriesAndPlaysTheirCartoons()
@@ -32,43 +30,43 @@ public class StoryTests
         GameRun.Tap(UI + "Menu/StoryBtn");
 
         Assert.Equal("StoryShot/0", Tex(Box + "0/StoryBg/Shot"));
-        Assert.Equal("Story 0", GameRun.Find(Box + "0/StoryBg/Name").GetComponent<Text>().text);
-        Assert.False(On(Box + "0/New"));
-        Assert.True(On(Box + "11/New"));
-        Assert.True(On(Box + "1/Lock") && !On(Box + "1/StoryBg"));
-        Assert.Equal("2", GameRun.Find(UI + "Story/Complete").GetComponent<Text>().text);
+        Assert.Equal("Story 0", GameRun.Text(Box + "0/StoryBg/Name"));
+        Assert.False(GameRun.On(Box + "0/New"));
+        Assert.True(GameRun.On(Box + "11/New"));
+        Assert.True(GameRun.On(Box + "1/Lock") && !GameRun.On(Box + "1/StoryBg"));
+        Assert.Equal("2", GameRun.Text(UI + "Story/Complete"));
         Assert.Empty(GameRun.Saved().NewData.StoryNew);
 
         GameRun.Tap(Box + "0");
-        Loaded();
+        GameRun.CartoonLoaded();
         Assert.Equal("0_0", Tex(Car + "Image"));
-        Assert.False(On(Car + "Prev") || On(Car + "End"));
+        Assert.False(GameRun.On(Car + "Prev") || GameRun.On(Car + "End"));
         GameRun.Tap(Car + "Next/Btn");
         Assert.Equal("0_1", Tex(Car + "Image"));
-        Assert.True(On(Car + "Prev") && On(Car + "End") && !On(Car + "Next"));
+        Assert.True(GameRun.On(Car + "Prev") && GameRun.On(Car + "End") && !GameRun.On(Car + "Next"));
         GameRun.Tap(Car + "Prev/Btn");
         Assert.Equal("0_0", Tex(Car + "Image"));
-        Assert.False(On(Car + "Prev") || On(Car + "End"));
+        Assert.False(GameRun.On(Car + "Prev") || GameRun.On(Car + "End"));
         GameRun.Tap(Car + "Next/Btn");
         GameRun.Tap(Car + "End/Btn");
-        Assert.False(On(UI + "Cartoon") || On(UI + "Credit"));
+        Assert.False(GameRun.On(UI + "Cartoon") || GameRun.On(UI + "Credit"));
 
         GameRun.Tap(Box + "11");
-        Loaded();
+        GameRun.CartoonLoaded();
         Assert.Equal("11_0", Tex(Car + "Image"));
         GameRun.Tap(Car + "Out/Btn");
-        Assert.False(On(UI + "Cartoon"));
-        Assert.True(On(UI + "Credit"));
+        Assert.False(GameRun.On(UI + "Cartoon"));
+        Assert.True(GameRun.On(UI + "Credit"));
     }
 
     [Fact]
     public void FirstStartPlaysCartoonZeroThenTheTutorial()
     {
         GameRun.Start();
-        Loaded();
+        GameRun.CartoonLoaded();
         Assert.Equal("0_0", Tex(Car + "Image"));
         Host.Key(KeyCode.Escape);
-        Assert.True(On(UI + "Cartoon"));
+        Assert.True(GameRun.On(UI + "Cartoon"));
         GameRun.Tap(Car + "Out/Btn");
         Assert.Equal("Tutorial/5", Tex(UI + "Tutorial/Guide"));
 
@@ -81,15 +79,15 @@ public class StoryTests
         }
         Assert.Equal("Tutorial/20", Tex(UI + "Tutorial/Guide"));
         Host.Key(KeyCode.Escape);
-        Assert.False(On(UI + "QuitPopup"));
+        Assert.False(GameRun.On(UI + "QuitPopup"));
 
         // Rats are called until one of a new kind opens the Fanfare, a TouchOutUI; a tap closes it.
-        for (int i = 0; i < 100 && !On(UI + "Fanfare"); i++)
+        for (int i = 0; i < 100 && !GameRun.On(UI + "Fanfare"); i++)
         {
             GameRun.Tap("Stage/Room");
         }
         GameRun.Tap("Stage/Room");
-        Assert.False(On(UI + "Fanfare"));
+        Assert.False(GameRun.On(UI + "Fanfare"));
         Assert.Equal("Tutorial/25", Tex(UI + "Tutorial/Guide"));
 
         GameRun.Tap(UI + "Menu/BoosterBtn");
@@ -97,7 +95,7 @@ public class StoryTests
         GameRun.Until(() => !BoosterManager.GetBooster(), 400, "booster ended");
         Assert.Equal(Tutorial_Step.None, NewTutorial.GetStep());
         Host.Step();
-        Assert.False(On(UI + "Tutorial/Guide"));
+        Assert.False(GameRun.On(UI + "Tutorial/Guide"));
     }
 
     [Fact]
@@ -105,19 +103,19 @@ public class StoryTests
     {
         StartWithStories(0);
         Host.Key(KeyCode.Escape);
-        Assert.True(On(UI + "QuitPopup"));
+        Assert.True(GameRun.On(UI + "QuitPopup"));
         Host.Key(KeyCode.Escape);
-        Assert.False(On(UI + "QuitPopup"));
+        Assert.False(GameRun.On(UI + "QuitPopup"));
 
         GameRun.Tap(UI + "Menu/StoryBtn");
         Host.Tap(GameRun.Find(Box + "0"));
         Host.Key(KeyCode.Escape);
-        Assert.True(On(UI + "Story") && On(UI + "Cartoon"));
-        Loaded();
+        Assert.True(GameRun.On(UI + "Story") && GameRun.On(UI + "Cartoon"));
+        GameRun.CartoonLoaded();
         Host.Key(KeyCode.Escape);
-        Assert.True(On(UI + "Story") && !On(UI + "Cartoon"));
+        Assert.True(GameRun.On(UI + "Story") && !GameRun.On(UI + "Cartoon"));
         Host.Key(KeyCode.Escape);
-        Assert.False(On(UI + "Story") || On(UI + "QuitPopup"));
+        Assert.False(GameRun.On(UI + "Story") || GameRun.On(UI + "QuitPopup"));
     }
 
     [Fact]
